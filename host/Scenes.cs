@@ -1,0 +1,75 @@
+// Stand-in for the game's Unity scenes, which are not part of this source: each builder makes only
+// the objects and scripts that the game looks up or that a button calls, named as the game names
+// them, with the inspector fields set as the scene would set them. Art is placeholder names.
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+
+static class Scenes
+{
+	public static void Register()
+	{
+		Engine.RegisterScene("TitleLayer", Title);
+		Engine.RegisterScene("SelectLayer", Select);
+		Engine.RegisterScene("HelpLayer", () => Layer<HelpLayer>());
+		Engine.RegisterScene("EditLayer", () => Layer<EditLayer>());
+		Engine.RegisterScene("ResultLayer", () => Layer<ResultLayer>());
+		Engine.RegisterScene("ClearLayer", Clear);
+	}
+
+	static GameObject New(string name, GameObject parent, float x, float y, params Type[] components)
+	{
+		var o = new GameObject(name, components);
+		o.transform.parent = parent?.transform;
+		o.transform.localPosition = new Vector3(x, y);
+		return o;
+	}
+
+	static T Add<T>(string name, GameObject parent, float x = 0, float y = 0) where T : Component
+	{
+		return New(name, parent, x, y, typeof(T)).GetComponent<T>();
+	}
+
+	/// <summary>The camera carrying the layer script, and the canvas named Canvas.</summary>
+	static (T layer, GameObject canvas) Layer<T>() where T : LayerBase
+	{
+		var layer = New("MainCamera", null, 0, 0, typeof(Camera), typeof(T)).GetComponent<T>();
+		layer.transform.position = new Vector3(0, 0, -10);
+		return (layer, New("Canvas", null, 0, 0, typeof(CanvasBase)));
+	}
+
+	static void Title()
+	{
+		var (layer, canvas) = Layer<TitleLayer>();
+		layer._iconList = new RawImage[4];
+		layer._iconNameList = new Text[4];
+		string[] local = { "pickel", "spider", "jumpwall2", "stack2" };
+		for (int i = 0; i < 4; i++) {
+			float x = -1.8f + 1.2f * i;
+			layer._iconList[i] = Add<RawImage>("Icon" + (i + 1), canvas, x, -3);
+			layer._iconNameList[i] = Add<Text>("IconName" + (i + 1), canvas, x, -3.7f);
+			Add<Image>("LocalIcon" + (i + 1), canvas).sprite = new Sprite("icon_" + local[i], new Texture("icon_" + local[i]));
+		}
+		layer._iconNew = Add<Image>("IconNew", canvas, -1.5f, -2.6f);
+		layer._iconNew.sprite = new Sprite("icon_new");
+	}
+
+	static void Select()
+	{
+		var (layer, canvas) = Layer<SelectLayer>();
+		layer._canvasBase = canvas.GetComponent<CanvasBase>();
+		Add<Image>("BtnKey", canvas).sprite = new Sprite("btn_key");
+		Add<Image>("BtnRed", canvas).sprite = new Sprite("btn_red");
+		for (int i = 1; i <= Util.MAX_STAGE; i++) {
+			var button = New("Btn" + i, canvas, -1.8f + 1.2f * ((i - 1) % 4), 3 - 1.2f * ((i - 1) / 4), typeof(Button), typeof(Image));
+			button.GetComponent<Image>().sprite = new Sprite("btn_stage");
+			Add<Text>("Text", button).text = i.ToString();
+		}
+	}
+
+	static void Clear()
+	{
+		Layer<ClearLayer>();
+		Add<Rigidbody2D>("audien_19", null, 1.5f, -2).isKinematic = true;
+	}
+}
