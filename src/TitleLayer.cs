@@ -67,8 +67,8 @@ public class TitleLayer : LayerBase
 			LocalIcon ();
 		} else {
 			string[] separator = { "\n" };
-			// Each line is space separated: app id first, at least five fields; the field at index
-			// 5 is read as a weight.
+			// Each line is space separated: app id first, at least five fields, and six after the
+			// first entry, whose field at index 5 is read as a weight.
 			string[] iconArry = request.downloadHandler.text.Split(separator, System.StringSplitOptions.None);
 
 			int idx = 0;
@@ -80,7 +80,7 @@ public class TitleLayer : LayerBase
 					continue;
 				}
 				// 項目数
-				if (oneIcon.Length < 5) {
+				if (oneIcon.Length < (idx == 0 ? 5 : 6)) {
 					continue;
 				}
 				idx++;
@@ -89,8 +89,7 @@ public class TitleLayer : LayerBase
 				if (idx == 1) {
 					_dispIconList.Add (new IconObject (oneIcon));
 				} else {
-					// An entry with exactly five fields passes the length check, yet reading index
-					// 5 needs six.
+					// Index 5 is the weight.
 					int cnt = int.Parse (oneIcon [5]);
 					for (int j = 0; j < cnt; ++j) {
 						singleList.Add (iconStr);

@@ -42,9 +42,9 @@ sealed class Host : IDisposable
 		return Lines;
 	}
 
-	public static List<string> Run(string commands, string args = "", string prefs = null)
+	public static List<string> Run(string commands, string args = "", string prefs = null, string webBase = null)
 	{
-		using var host = new Host(args, prefs);
+		using var host = new Host(args, prefs, webBase);
 		host.Send(commands);
 		return host.Finish();
 	}
