@@ -79,7 +79,7 @@ static class Program
 				Image image when image.sprite != null => " sprite " + image.sprite.name,
 				RawImage raw when raw.texture != null => " texture " + raw.texture.name,
 				Text text => $" text \"{text.text}\"",
-				Rigidbody2D body => $" rot {body.rotation:0.#}",
+				Rigidbody2D body when body.rotation != 0 => $" rot {body.rotation:0.#}",
 				_ => ""
 			};
 			if (c is Graphic g && g.alpha != 1) line += $" alpha {g.alpha:0.##}";

@@ -15,6 +15,7 @@ static class Scenes
 		Engine.RegisterScene("EditLayer", () => Layer<EditLayer>());
 		Engine.RegisterScene("ResultLayer", () => Layer<ResultLayer>());
 		Engine.RegisterScene("ClearLayer", Clear);
+		for (int i = 1; i <= Util.MAX_STAGE; i++) Engine.RegisterScene("Stage" + i, Stage);
 	}
 
 	static GameObject New(string name, GameObject parent, float x, float y, params Type[] components)
@@ -71,5 +72,40 @@ static class Scenes
 	{
 		Layer<ClearLayer>();
 		Add<Rigidbody2D>("audien_19", null, 1.5f, -2).isKinematic = true;
+	}
+
+	/// <summary>
+	/// Stage1 to Stage20. The hammer's head hangs 1 below the hands and swings from behind, under and
+	/// up in front of the player, so a ball met in front of and below the hands goes up to the right,
+	/// past the goal; a ball left alone lands on the ground.
+	/// </summary>
+	static void Stage()
+	{
+		var camera = New("GameCamera", null, 0, 0, typeof(Camera), typeof(GameLayer));
+		camera.transform.position = new Vector3(0, 0, -10);
+		var canvas = New("GameCanvas", null, 0, 0, typeof(CanvasBase), typeof(GameBtn));
+		foreach (var (name, words) in new[] { ("MojiMiss", "MISS"), ("MojiEnd", "GAME OVER"), ("MojiHomerun", "HOME RUN"), ("MojiClear", "CLEAR") })
+			New(name, canvas, 0, 1, typeof(MojiManager), typeof(Text)).GetComponent<Text>().text = words;
+		Add<Image>("Filter", canvas).sprite = new Sprite("filter");
+		for (int i = 1; i <= 3; i++) Add<Image>("Homerun" + i, canvas, 1.2f + 0.6f * i, 4.8f).sprite = new Sprite("homerun");
+		var player = New("PlayerObj", null, -1.6f, -3f, typeof(Rigidbody2D), typeof(Player));
+		player.GetComponent<Rigidbody2D>().isKinematic = true;
+		var hammer = New("Hammer", player, 0, 1.5f, typeof(Rigidbody2D), typeof(CircleCollider2D));
+		hammer.tag = "Hammer";
+		var hammerBody = hammer.GetComponent<Rigidbody2D>();
+		hammerBody.isKinematic = true;
+		player.GetComponent<Player>()._hammerRigid = hammerBody;
+		var head = hammer.GetComponent<CircleCollider2D>();
+		head.offset = new Vector2(0, -1);
+		head.radius = 0.35f;
+		var ball = New("BallObj", null, 2.738f, -3.636f, typeof(Rigidbody2D), typeof(CircleCollider2D), typeof(Ball));
+		ball.GetComponent<CircleCollider2D>().radius = 0.15f;
+		New("ParticleFire", ball, 0, 0, typeof(ParticleSystem));
+		New("GameBack", null, 0.3f, 5.65f);
+		New("PicherBall", null, 2.9f, -3.3f, typeof(Picher));
+		New("GoalObj", null, 30, -3);
+		var ground = Add<BoxCollider2D>("Jimen", null, 45, -5f);
+		ground.size = new Vector2(110, 2);
+		ground.gameObject.tag = "Jimen";
 	}
 }

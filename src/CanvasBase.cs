@@ -67,8 +67,8 @@ public class CanvasBase : MonoBehaviour {
      */
     public void GoGame(int stageNo) {
 
-        // For example, stage 5 gives "STAGE5".
-        string sceneName = "STAGE" + stageNo;
+        // For example, stage 5 gives "Stage5".
+        string sceneName = "Stage" + stageNo;
         // The help screen comes before every stage until DB_HELP_LAYER is nonzero. This class
         // never sets that key.
         int helpFlag = PlayerPrefs.GetInt("DB_HELP_LAYER", 0);

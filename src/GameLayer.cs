@@ -551,6 +551,7 @@ public class GameLayer : LayerBase
 			return;
 		}
 		_st = _ST_CLEAR;
+		_ballObj.Homerun();
 		Invoke("HomeRunE", 0.3F);
 	}
 

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
-using System.Linq;
+using System.Threading.Tasks;
 
 /// <summary>The program as a user starts it: host.dll in its own working folder, fed commands.</summary>
 sealed class Host : IDisposable
@@ -19,6 +19,8 @@ sealed class Host : IDisposable
 		};
 		start.Environment["WEB_BASE_URL"] = webBase;
 		process = Process.Start(start);
+		// A session that hangs ends, and its reads come to the end of the output.
+		Task.Delay(TimeSpan.FromMinutes(1)).ContinueWith(_ => { try { process.Kill(); } catch (Exception) { } });
 	}
 
 	public void Send(string commands) { process.StandardInput.Write(commands.Replace(";", "\n") + "\n"); }

@@ -225,7 +225,7 @@ namespace UnityEngine
 		}
 
 		/// <summary>Calls a message method, found on the most derived type first, private ones too.</summary>
-		internal static void Call(MonoBehaviour b, string name)
+		internal static void Call(MonoBehaviour b, string name, params object[] args)
 		{
 			var type = b.GetType();
 			if (!methods.TryGetValue((type, name), out var m)) {
@@ -233,7 +233,7 @@ namespace UnityEngine
 					m = t.GetMethod(name, BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
 				methods[(type, name)] = m;
 			}
-			if (m != null) Invoke(() => m.Invoke(b, null));
+			if (m != null) Invoke(() => m.Invoke(b, args));
 		}
 
 		/// <summary>Runs script code; an exception is logged and the game goes on, as in Unity.</summary>

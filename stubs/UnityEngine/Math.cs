@@ -30,6 +30,7 @@ namespace UnityEngine
 
 	public static class Mathf
 	{
+		public const float Deg2Rad = (float)System.Math.PI / 180;
 		public static float Abs(float f) => System.Math.Abs(f);
 		public static float Sqrt(float f) => (float)System.Math.Sqrt(f);
 	}
