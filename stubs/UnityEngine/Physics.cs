@@ -94,9 +94,9 @@ namespace UnityEngine
 			var bodies = live.Select(o => o.GetComponent<Rigidbody2D>()).Where(b => b != null).ToList();
 			var colliders = live.SelectMany(o => o.GetComponents<Collider2D>()).ToList();
 			// Enough sub-steps that no body moves more than 0.05 or turns more than 5 degrees in one.
-			int steps = (int)Math.Ceiling(bodies.Select(b => Math.Max(b.velocity.magnitude / 0.05f, Math.Abs(b.angularVelocity) / 5)).DefaultIfEmpty(0).Max() * dt);
-			float h = dt / Math.Max(steps, 1);
-			for (int s = 0; s < Math.Max(steps, 1); s++) {
+			int steps = Math.Max(1, (int)Math.Ceiling(bodies.Select(b => Math.Max(b.velocity.magnitude / 0.05f, Math.Abs(b.angularVelocity) / 5)).DefaultIfEmpty(0).Max() * dt));
+			float h = dt / steps;
+			for (int s = 0; s < steps; s++) {
 				foreach (var b in bodies) {
 					if (b.constraints.HasFlag(RigidbodyConstraints2D.FreezeRotation)) b.angularVelocity = 0;
 					if (!b.isKinematic) b.velocity += gravity * (b.gravityScale * h);
@@ -117,7 +117,8 @@ namespace UnityEngine
 			var q = other.Closest(c);
 			var d = c - q;
 			float dist = d.magnitude;
-			if (other is CircleCollider2D && Vector2.Dot(c - ((CircleCollider2D)other).center, d) < 0) dist = -dist;
+			// A centre inside the other circle is on the far side of its edge.
+			if (other is CircleCollider2D o && Vector2.Dot(c - o.center, d) < 0) dist = -dist;
 			bool wasTouching = touching.Contains((circle, other));
 			// A contact lasts while the two stay within Slop of each other.
 			if (dist >= circle.radius + Slop || dist >= circle.radius && !wasTouching) return;
