@@ -2,6 +2,7 @@
 // the objects and scripts that the game looks up or that a button calls, named as the game names
 // them, with the inspector fields set as the scene would set them. Art is placeholder names.
 using System;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -31,12 +32,12 @@ static class Scenes
 		return New(name, parent, x, y, typeof(T)).GetComponent<T>();
 	}
 
-	/// <summary>The camera carrying the layer script, and the canvas named Canvas.</summary>
-	static (T layer, GameObject canvas) Layer<T>() where T : LayerBase
+	/// <summary>The camera carrying the layer script, and the canvas carrying CanvasBase.</summary>
+	static (T layer, GameObject canvas) Layer<T>(string camera = "MainCamera", string canvas = "Canvas", params Type[] canvasScripts) where T : LayerBase
 	{
-		var layer = New("MainCamera", null, 0, 0, typeof(Camera), typeof(T)).GetComponent<T>();
+		var layer = New(camera, null, 0, 0, typeof(Camera), typeof(T)).GetComponent<T>();
 		layer.transform.position = new Vector3(0, 0, -10);
-		return (layer, New("Canvas", null, 0, 0, typeof(CanvasBase)));
+		return (layer, New(canvas, null, 0, 0, canvasScripts.Prepend(typeof(CanvasBase)).ToArray()));
 	}
 
 	static void Title()
@@ -81,9 +82,7 @@ static class Scenes
 	/// </summary>
 	static void Stage()
 	{
-		var camera = New("GameCamera", null, 0, 0, typeof(Camera), typeof(GameLayer));
-		camera.transform.position = new Vector3(0, 0, -10);
-		var canvas = New("GameCanvas", null, 0, 0, typeof(CanvasBase), typeof(GameBtn));
+		var (_, canvas) = Layer<GameLayer>("GameCamera", "GameCanvas", typeof(GameBtn));
 		foreach (var (name, words) in new[] { ("MojiMiss", "MISS"), ("MojiEnd", "GAME OVER"), ("MojiHomerun", "HOME RUN"), ("MojiClear", "CLEAR") })
 			New(name, canvas, 0, 1, typeof(MojiManager), typeof(Text)).GetComponent<Text>().text = words;
 		Add<Image>("Filter", canvas).sprite = new Sprite("filter");

@@ -94,10 +94,10 @@ namespace UnityEngine
 		public void Stop() { isPlaying = false; }
 	}
 
+	/// <summary>A coroutine that yields one waits for its task.</summary>
 	public class AsyncOperation
 	{
 		internal Task task;
-		public bool isDone => task.IsCompleted;
 	}
 
 	public class Texture : Object
