@@ -101,6 +101,10 @@ public class TitleLayer : LayerBase
 			int fillCnt = 4 - _dispIconList.Count;
 			for (int i = 0; i < fillCnt; ++i) {
 				int iconIdx = RandomIdx (singleList);
+				// 表示していないアプリが残っていない
+				if (iconIdx < 0) {
+					break;
+				}
 				string[] oneIcon = singleList[iconIdx].Split(' ');
 				_dispIconList.Add (new IconObject (oneIcon));
 			}
@@ -121,8 +125,11 @@ public class TitleLayer : LayerBase
 	/// <param name="iconList">Icon list.</param>
 	private int RandomIdx(List<string> iconList)
 	{
-		// Redraws recursively until a non-duplicate app id is found, so the pool must hold enough
-		// distinct apps for every slot.
+		// Redraws recursively until a non-duplicate app id is found; -1 when the pool holds no app
+		// that is not shown yet, so fewer than four icons show.
+		if (!iconList.Exists (s => !_dispIconList.Exists (ico => s.Split (' ') [0].Equals (ico.GetAppId ())))) {
+			return -1;
+		}
 		int idx = Random.Range (0, iconList.Count);
 		string iconStr = iconList[idx];
 		string[] iconArray = iconStr.Split(' ');

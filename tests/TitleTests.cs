@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
@@ -54,6 +55,32 @@ public class IconTests
 			+ "alpha https://icons.example/img/alpha.png https://store.example/alpha Alpha 0 3\n"
 			+ "beta https://icons.example/img/beta.png https://store.example/beta Beta 0 1\n"
 			+ "gamma https://icons.example/img/gamma.png https://store.example/gamma Gamma 0 2\n";
+		var lines = RunServed(list, "wait 0.1;show;send MainCamera BtnIcon 0;send MainCamera BtnIcon 1;send MainCamera BtnIcon 2;send MainCamera BtnIcon 3");
+		Assert.Contains("  Icon1 pos (-1.8, -3) texture first.png", lines);
+		Assert.Contains("  IconName1 pos (-1.8, -3.7) text \"First\"", lines);
+		Assert.Contains("  IconNew pos (-1.5, -2.6) sprite icon_new", lines);
+		var shown = new[] { "first" }.Concat(Enumerable.Range(2, 3).Select(i =>
+			lines.Single(l => l.StartsWith($"  Icon{i} ")).Split(' ').Last().Replace(".png", ""))).ToList();
+		Assert.Equal(new[] { "alpha", "beta", "gamma" }, shown.Skip(1).OrderBy(n => n));
+		for (int i = 1; i < 4; i++) Assert.Contains(lines, l => l.StartsWith($"  IconName{i + 1} ") && l.ToLower().EndsWith($"\"{shown[i]}\""));
+		Assert.Equal(shown.Select(n => "open https://store.example/" + n), lines.Where(l => l.StartsWith("open ")));
+	}
+
+	[Fact]
+	public void ServedListWithTooFewAppsFillsWhatItCan()
+	{
+		const string list = "first https://icons.example/img/first.png https://store.example/first First 1\n"
+			+ "alpha https://icons.example/img/alpha.png https://store.example/alpha Alpha 0 3\n"
+			+ "first https://icons.example/img/first.png https://store.example/first First 0 2\n";
+		var lines = RunServed(list, "wait 0.1;show;send MainCamera BtnIcon 1");
+		Assert.Contains("  Icon2 pos (-0.6, -3) texture alpha.png", lines);
+		Assert.Contains("  Icon3 (inactive) pos (0.6, -3)", lines);
+		Assert.Contains("open https://store.example/alpha", lines);
+	}
+
+	/// <summary>Runs the title with its icon list and images served on loopback.</summary>
+	static List<string> RunServed(string list, string commands)
+	{
 		using var server = new HttpListener();
 		int port = FreePort();
 		server.Prefixes.Add($"http://127.0.0.1:{port}/");
@@ -67,16 +94,7 @@ public class IconTests
 				context.Response.Close();
 			}
 		});
-		var lines = Host.Run("wait 0.1;show;send MainCamera BtnIcon 0;send MainCamera BtnIcon 1;send MainCamera BtnIcon 2;send MainCamera BtnIcon 3",
-			webBase: $"http://127.0.0.1:{port}");
-		Assert.Contains("  Icon1 pos (-1.8, -3) texture first.png", lines);
-		Assert.Contains("  IconName1 pos (-1.8, -3.7) text \"First\"", lines);
-		Assert.Contains("  IconNew pos (-1.5, -2.6) sprite icon_new", lines);
-		var shown = new[] { "first" }.Concat(Enumerable.Range(2, 3).Select(i =>
-			lines.Single(l => l.StartsWith($"  Icon{i} ")).Split(' ').Last().Replace(".png", ""))).ToList();
-		Assert.Equal(new[] { "alpha", "beta", "gamma" }, shown.Skip(1).OrderBy(n => n));
-		for (int i = 1; i < 4; i++) Assert.Contains(lines, l => l.StartsWith($"  IconName{i + 1} ") && l.ToLower().EndsWith($"\"{shown[i]}\""));
-		Assert.Equal(shown.Select(n => "open https://store.example/" + n), lines.Where(l => l.StartsWith("open ")));
+		return Host.Run(commands, webBase: $"http://127.0.0.1:{port}");
 	}
 
 	static int FreePort()
