@@ -116,6 +116,7 @@ public class TitleLayer : LayerBase
 				imgIdx++;
 			}
 		}
+		request.Dispose ();
 	}
 
 	/// <summary>
@@ -169,6 +170,7 @@ public class TitleLayer : LayerBase
 				_iconNew.gameObject.SetActive (true);
 			}
 		}
+		req.Dispose ();
 	}
 		
 	/// <summary>

@@ -9,7 +9,7 @@ using System.Threading.Tasks;
 
 namespace UnityEngine.Networking
 {
-	public class UnityWebRequest
+	public class UnityWebRequest : IDisposable
 	{
 		static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
 		readonly string url;
@@ -27,6 +27,9 @@ namespace UnityEngine.Networking
 		{
 			return new UnityWebRequestAsyncOperation { task = Send() };
 		}
+
+		/// <summary>Releases the downloaded bytes; a texture already taken keeps its name.</summary>
+		public void Dispose() { downloadHandler.data = null; }
 
 		async Task Send()
 		{
