@@ -123,6 +123,9 @@ public class AdManager : MonoBehaviour {
     /** インター広告ロード失敗イベント */
     void FailedInterAd(object sender, EventArgs args) {
         Debug.Log("AdMob 広告ロード 失敗");
+        // The failed ad is destroyed; the next ShowInterAd requests a new one.
+        if(_interAd != null) _interAd.Destroy();
+        _interAd = null;
     }
 
     /** インター広告アプリから離れたイベント */
@@ -162,11 +165,10 @@ public class AdManager : MonoBehaviour {
                 _interAd.Show();
             }
         } else {
-            // An unloaded ad is destroyed and re-requested, so each call in this state starts a
-            // new load.
-            if(_interAd != null && !_interAd.IsLoaded()) _interAd.Destroy();
+            // An ad still loading is left to finish; a new one is requested only when there is none,
+            // as before the first request or after a failed load.
             Debug.Log("AdMob 全画面広告の準備ができていない");
-            RequestInterAd();
+            if(_interAd == null) RequestInterAd();
         }
     }
 }
