@@ -100,11 +100,11 @@ public class TitleLayer : LayerBase
 			// 1個目以外を埋める
 			int fillCnt = 4 - _dispIconList.Count;
 			for (int i = 0; i < fillCnt; ++i) {
-				int iconIdx = RandomIdx (singleList);
 				// 表示していないアプリが残っていない
-				if (iconIdx < 0) {
+				if (!singleList.Exists (s => !_dispIconList.Exists (ico => s.Split (' ') [0].Equals (ico.GetAppId ())))) {
 					break;
 				}
+				int iconIdx = RandomIdx (singleList);
 				string[] oneIcon = singleList[iconIdx].Split(' ');
 				_dispIconList.Add (new IconObject (oneIcon));
 			}
@@ -126,11 +126,8 @@ public class TitleLayer : LayerBase
 	/// <param name="iconList">Icon list.</param>
 	private int RandomIdx(List<string> iconList)
 	{
-		// Redraws recursively until a non-duplicate app id is found; -1 when the pool holds no app
-		// that is not shown yet, so fewer than four icons show.
-		if (!iconList.Exists (s => !_dispIconList.Exists (ico => s.Split (' ') [0].Equals (ico.GetAppId ())))) {
-			return -1;
-		}
+		// Redraws recursively until a non-duplicate app id is found; IconAd draws only while the
+		// pool holds an app not shown yet, so fewer than four icons may show.
 		int idx = Random.Range (0, iconList.Count);
 		string iconStr = iconList[idx];
 		string[] iconArray = iconStr.Split(' ');
