@@ -71,7 +71,7 @@ public class CanvasBase : MonoBehaviour {
         string sceneName = "Stage" + stageNo;
         // The help screen comes before every stage until DB_HELP_LAYER is nonzero. This class
         // never sets that key.
-        int helpFlag = PlayerPrefs.GetInt("DB_HELP_LAYER", 0);
+        int helpFlag = PlayerPrefs.GetInt(Util.DB_HELP_LAYER, 0);
         if(helpFlag == 0) {
 
             // ヘルプレイヤーを挟む

@@ -599,14 +599,14 @@ public class GameLayer : LayerBase
 		_mojiClear.DispMoji();
 
 		// クリアしてステージ解放
-		int maxStageNo = PlayerPrefs.GetInt("DB_MAX_STAGE_NO", 1);
+		int maxStageNo = PlayerPrefs.GetInt(Util.DB_MAX_STAGE_NO, 1);
 		// Only raises the unlocked stage, so replaying an earlier stage never lowers it.
 		if (maxStageNo <= _stageNo) {
-			PlayerPrefs.SetInt("DB_MAX_STAGE_NO", _stageNo + 1);
+			PlayerPrefs.SetInt(Util.DB_MAX_STAGE_NO, _stageNo + 1);
 		}
 
 		// Stage 20 is last and goes to the clear screen instead of stage select.
-		if (_stageNo == 20) {
+		if (_stageNo == Util.MAX_STAGE) {
 			Invoke("GoClear", 1.5F);
 		} else {
 			Invoke("GoSelect", 1.5F);

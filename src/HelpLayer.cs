@@ -7,6 +7,6 @@ public class HelpLayer : LayerBase
         base.Awake();
 
         // HELPレイヤー表示
-        PlayerPrefs.SetInt("DB_HELP_LAYER", 1);
+        PlayerPrefs.SetInt(Util.DB_HELP_LAYER, 1);
     }
 }

@@ -29,7 +29,7 @@ public class SelectLayer : LayerBase
 	private void Start()
 	{
 		// ステージNoの取得
-		int maxStageNo = PlayerPrefs.GetInt("DB_MAX_STAGE_NO", 1);
+		int maxStageNo = PlayerPrefs.GetInt(Util.DB_MAX_STAGE_NO, 1);
 		// A nonzero DEBUG_SELECT replaces the saved unlock progress.
 		if (Util.DEBUG_SELECT != 0) {
 			maxStageNo = Util.DEBUG_SELECT;
@@ -47,7 +47,7 @@ public class SelectLayer : LayerBase
 		}
 
 		foreach (Transform ele in canvasObj.transform) {
-			for (int i = 1; i <= 20; i++) {
+			for (int i = 1; i <= Util.MAX_STAGE; i++) {
 				if (i <= maxStageNo) {
 					if (ele.name == "Btn" + i) {
 						// Copied into a local so each listener captures its own stage number
