@@ -20,9 +20,6 @@ public class GameLayer : LayerBase
 	private const int _ST_CLEAR = 2;
 	private const int _ST_END = 3;
 
-	/// <summary>
-	/// _BACK_X is used both as the background x offset and as the filter fade duration in seconds.
-	/// </summary>
 	private const float _BACK_X = 0.3f;
 	private const float _BACK_Y = 5.65f;
 
@@ -134,7 +131,7 @@ public class GameLayer : LayerBase
 		}
 
 		// フィルタ
-		_filter.CrossFadeAlpha(0, _BACK_X, true);
+		_filter.CrossFadeAlpha(0, 0.3f, true);
 
 		// Playerを取得
 		_playerObj = GameObject.Find ("PlayerObj").GetComponent<Player>();
@@ -310,10 +307,9 @@ public class GameLayer : LayerBase
 				x = -2.7f;
 				y = 7;
 			} else {
-				// Two thirds of stage 19 pitches use x between -7.5 and -9, a fast low pitch with
-				// y equal to _BACK_Y.
+				// Two thirds of stage 19 pitches use x between -7.5 and -9, a fast low pitch.
 				x = -7.5f - Random.Range (0, 1f) * 1.5f;
-				y = _BACK_Y;
+				y = 5.65f;
 			}
 		} else if (_stageNo == 20) {
 			// Of six outcomes: 0 high slow, 1 low, 2-3 fast low, 4-5 high near-vertical.
@@ -472,7 +468,7 @@ public class GameLayer : LayerBase
 			return;
 		}
 
-		_filter.CrossFadeAlpha(1, _BACK_X, true);
+		_filter.CrossFadeAlpha(1, 0.3f, true);
 		Invoke("NextBallE", 0.5F);
 	}
 
@@ -494,7 +490,7 @@ public class GameLayer : LayerBase
 		_ball.velocity = new Vector2 (0, 0);
 		_ball.isKinematic = true;
 		_ball.transform.position = new Vector3(_BALL_X, _BALL_Y, 0);
-		_filter.CrossFadeAlpha(0, _BACK_X, true);
+		_filter.CrossFadeAlpha(0, 0.3f, true);
 
 		// ボール読み込み
 		Invoke("ReadyBall", 1F);
