@@ -613,23 +613,20 @@ public class GameLayer : LayerBase
 	/// リザルトへ
 	/// </summary>
 	public void GoResult(){
-		GameObject _canvas = GameObject.Find ("GameCanvas");
-		_canvas.GetComponent<CanvasBase> ().GoResultSilent ();
+		GameObject.Find ("GameCanvas").GetComponent<CanvasBase> ().GoResultSilent ();
 	}
 
 	/// <summary>
 	/// セレクトへ
 	/// </summary>
 	public void GoSelect(){
-		GameObject _canvas = GameObject.Find ("GameCanvas");
-		_canvas.GetComponent<CanvasBase> ().GoSelectSilent ();
+		GameObject.Find ("GameCanvas").GetComponent<CanvasBase> ().GoSelectSilent ();
 	}
 
 	/// <summary>
 	/// クリアへ
 	/// </summary>
 	public void GoClear(){
-		GameObject _canvas = GameObject.Find ("GameCanvas");
-		_canvas.GetComponent<CanvasBase>().GoClear();
+		GameObject.Find ("GameCanvas").GetComponent<CanvasBase>().GoClear();
 	}
 }
