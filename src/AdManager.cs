@@ -32,7 +32,7 @@ public class AdManager : MonoBehaviour {
     /****** 初期化 ********/
     /*******************************/
     [RuntimeInitializeOnLoadMethod(RuntimeInitializeLoadType.AfterSceneLoad)]
-    static void RuntimeTest() {
+    static void RuntimeInitialize() {
 
         // Runs after the first scene loads. Creating the object with the component runs Awake at
         // once, so the instance exists before later calls.

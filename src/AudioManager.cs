@@ -18,7 +18,7 @@ public class AudioManager : MonoBehaviour {
     /****** 初期化 ********/
     /*******************************/
     [RuntimeInitializeOnLoadMethod(RuntimeInitializeLoadType.AfterSceneLoad)]
-    static void RuntimeTest() {
+    static void RuntimeInitialize() {
 
         GameObject gameObject = new GameObject("AudioManager", typeof(AudioManager));
         if(gameObject == null) Debug.Log("AudioManager 初期化失敗");

@@ -14,7 +14,7 @@ public class CommonManager : MonoBehaviour {
 
     //初期化
     [RuntimeInitializeOnLoadMethod(RuntimeInitializeLoadType.AfterSceneLoad)]
-    static void RuntimeTest()
+    static void RuntimeInitialize()
     {
         GameObject gameObject = new GameObject("CommonManager", typeof(CommonManager));
         if (gameObject == null) Debug.Log("CommonManager 初期化失敗");
